@@ -1,3 +1,5 @@
+[assembly: global::Xamarin.Forms.ExportRenderer(typeof(Esri.ArcGISRuntime.Xamarin.Forms.GeoView), typeof(Esri.ArcGISRuntime.Xamarin.Forms.GeoViewRenderer))]
+
 namespace Esri.ArcGISRuntime.Xamarin.Forms
 {
     using Esri.ArcGISRuntime.UI.Controls;
