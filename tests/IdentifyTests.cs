@@ -17,14 +17,14 @@ namespace GeoViews.Tests
     public class IdentifyTests : AndroidApp
     {
         private static readonly Point At = new Point(540, 960);
-        private readonly MapView mapView = new MapView { Map = new Map() };
+        private readonly MapView mapView;
         private readonly GraphicsOverlay overlay = new GraphicsOverlay();
         private readonly Layer layer = new Layer();
         private readonly Graphic centre, near, far;
 
         public IdentifyTests()
         {
-            Show<Native.MapView>(mapView);
+            Show<Native.MapView>(mapView = new MapView { Map = new Map() });
             mapView.SetViewpoint(new Viewpoint(new MapPoint(0, 0), 10000));
             centre = new Graphic(mapView.ScreenToLocation(At));
             near = new Graphic(mapView.ScreenToLocation(new Point(545, 966)));

@@ -17,10 +17,10 @@ namespace GeoViews.Tests
     /// </summary>
     public class MapViewTests : AndroidApp
     {
-        private readonly MapView mapView = new MapView();
+        private readonly MapView mapView;
         private readonly Native.MapView native;
 
-        public MapViewTests() => native = Show<Native.MapView>(mapView);
+        public MapViewTests() => native = Show<Native.MapView>(mapView = new MapView());
 
         [Fact]
         public async Task NavigationMovesTheNativeView()

@@ -16,10 +16,10 @@ namespace GeoViews.Tests
     /// </summary>
     public class SceneViewTests : AndroidApp
     {
-        private readonly SceneView sceneView = new SceneView();
+        private readonly SceneView sceneView;
         private readonly Native.SceneView native;
 
-        public SceneViewTests() => native = Show<Native.SceneView>(sceneView);
+        public SceneViewTests() => native = Show<Native.SceneView>(sceneView = new SceneView());
 
         [Fact]
         public async Task CameraMovesTheNativeView()

@@ -350,7 +350,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         protected void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
         /// <summary>
-        /// Tells of a new map or scene: its property, coordinate system, layers and credits, then draws.
+        /// Tells of a new map or scene: its property, coordinate system, layers and credits, a new view of it, then draws.
         /// </summary>
         protected void OnModelChanged(GeoModel oldModel, string propertyName)
         {
@@ -364,6 +364,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 LayerViewStateChanged?.Invoke(this, new LayerViewStateChangedEventArgs(layer, GetLayerViewState(layer)));
             if (Attribution(oldModel) != AttributionText)
                 OnPropertyChanged(nameof(AttributionText));
+            ViewpointChanged?.Invoke(this, EventArgs.Empty);
             Draw();
         }
 
