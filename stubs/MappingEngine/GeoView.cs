@@ -300,7 +300,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         /// Finds at most the maximum of the elements of every layer within the tolerance of the screen point.
         /// </summary>
         public Task<IReadOnlyList<IdentifyLayerResult>> IdentifyLayersAsync(PointF screenPoint, double tolerance, bool returnPopupsOnly, long maximumResultsPerLayer = int.MaxValue, CancellationToken cancellationToken = default) =>
-            Task.Run<IReadOnlyList<IdentifyLayerResult>>(() => (Model?.OperationalLayers ?? new List<Layer>())
+            Task.Run<IReadOnlyList<IdentifyLayerResult>>(() => Layers(Model)
                 .Select(layer => new IdentifyLayerResult(layer, HitTest(layer.Elements, screenPoint, tolerance, maximumResultsPerLayer)))
                 .Where(result => result.GeoElements.Count > 0).ToList(), cancellationToken);
 
@@ -360,7 +360,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 SpatialReferenceChanged?.Invoke(this, EventArgs.Empty);
                 OnPropertyChanged(nameof(SpatialReference));
             }
-            foreach (var layer in Model?.OperationalLayers ?? new List<Layer>())
+            foreach (var layer in Layers(Model))
                 LayerViewStateChanged?.Invoke(this, new LayerViewStateChangedEventArgs(layer, GetLayerViewState(layer)));
             if (Attribution(oldModel) != AttributionText)
                 OnPropertyChanged(nameof(AttributionText));
@@ -417,7 +417,9 @@ namespace Esri.ArcGISRuntime.UI.Controls
         }
 
         private static string Attribution(GeoModel model) =>
-            string.Join(", ", (model?.OperationalLayers ?? new List<Layer>()).Select(layer => layer.Attribution).Where(text => !string.IsNullOrEmpty(text)));
+            string.Join(", ", Layers(model).Select(layer => layer.Attribution).Where(text => !string.IsNullOrEmpty(text)));
+
+        private static IEnumerable<Layer> Layers(GeoModel model) => model?.OperationalLayers ?? Enumerable.Empty<Layer>();
 
         private IReadOnlyList<T> HitTest<T>(IEnumerable<T> elements, PointF screenPoint, double tolerance, long maximumResults) where T : GeoElement =>
             elements.Where(element => element.Geometry is MapPoint point && Distance(LocationToScreen(point), screenPoint) <= tolerance)
