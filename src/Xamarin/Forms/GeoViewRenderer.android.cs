@@ -25,7 +25,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
             // The native control is set only once, from the element's own wrapped view. It is
             // never created here. A null new element passes null.
             if (Control == null)
-                SetNativeControl((AndroidUIControls.GeoView)e.NewElement?.NativeGeoView);
+                SetNativeControl(e.NewElement?.NativeGeoView);
         }
 
         /// <summary>
