@@ -379,6 +379,6 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
     /// FromRgba with int arguments takes 0 to 255 per channel, so channels pass through unscaled,
     /// alpha last.
     /// </summary>
-    internal static global::Xamarin.Forms.Color ToXamarinFormsColor(this System.Drawing.Color color) => global::Xamarin.Forms.Color.FromRgba((int)color.R, (int)color.G, (int)color.B, (int)color.A);
+    internal static global::Xamarin.Forms.Color ToXamarinFormsColor(this System.Drawing.Color color) => global::Xamarin.Forms.Color.FromRgba(color.R, color.G, color.B, color.A);
   }
 }
