@@ -90,14 +90,19 @@ namespace Android.Content
     public class Context : Java.Lang.Object
     {
         /// <summary>
+        /// The name of the window manager's service.
+        /// </summary>
+        public const string WindowService = "window";
+
+        /// <summary>
         /// The one window manager of the device, whichever context asks.
         /// </summary>
         private static readonly WindowManager windowManager = new WindowManager();
 
         /// <summary>
-        /// Gets the system service of that name: "window" gives the window manager; other services are not on this device.
+        /// Gets the system service of that name: <see cref="WindowService" /> gives the window manager; other services are not on this device.
         /// </summary>
-        public Java.Lang.Object GetSystemService(string name) => name == "window" ? windowManager : null;
+        public Java.Lang.Object GetSystemService(string name) => name == WindowService ? windowManager : null;
     }
 }
 

@@ -104,13 +104,14 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
             Thickness value = (Thickness)newValue;
             // The density is read fresh from the default display on every change, so no density
             // value is cached on this type.
-            var d = new global::Android.Util.DisplayMetrics();
+            var displayMetrics = new global::Android.Util.DisplayMetrics();
             // The window manager comes from the application context because this static handler
             // has no activity to ask.
-            var windowManager = global::Android.App.Application.Context.GetSystemService("window").JavaCast<global::Android.Views.IWindowManager>(); windowManager.DefaultDisplay.GetMetrics(d);
+            var windowManager = global::Android.App.Application.Context.GetSystemService(global::Android.Content.Context.WindowService).JavaCast<global::Android.Views.IWindowManager>();
+            windowManager.DefaultDisplay.GetMetrics(displayMetrics);
             // Each side is density times units, truncated toward zero. For example, a top inset of
             // 10.5 at density 2.625 gives 27.5625, which becomes 27 pixels.
-            nativeControl.SetViewInsets((int)(value.Left * d.Density), (int)(value.Top * d.Density), (int)(value.Right * d.Density), (int)(value.Bottom * d.Density));
+            nativeControl.SetViewInsets((int)(value.Left * displayMetrics.Density), (int)(value.Top * displayMetrics.Density), (int)(value.Right * displayMetrics.Density), (int)(value.Bottom * displayMetrics.Density));
         }
 
         /// <summary>
