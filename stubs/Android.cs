@@ -175,7 +175,7 @@ namespace Android.Views
     }
 
     /// <summary>
-    /// The window manager that <see cref="Content.Context.GetSystemService" /> gives for "window".
+    /// The window manager that <see cref="Content.Context.GetSystemService" /> gives for <see cref="Content.Context.WindowService" />.
     /// </summary>
     internal class WindowManager : Java.Lang.Object, IWindowManager
     {

@@ -117,7 +117,7 @@ namespace Xamarin.Forms.Platform.Android
             var renderer = Registrar.Registered.GetHandlerForObject<IVisualElementRenderer>(element, context);
             renderer.SetElement(element);
             var metrics = new DisplayMetrics();
-            context.GetSystemService("window").JavaCast<IWindowManager>().DefaultDisplay.GetMetrics(metrics);
+            context.GetSystemService(Context.WindowService).JavaCast<IWindowManager>().DefaultDisplay.GetMetrics(metrics);
             renderer.View.Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
             return renderer;
         }

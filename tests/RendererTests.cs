@@ -50,7 +50,7 @@ namespace GeoViews.Tests
             mapView.GraphicsOverlays = overlays;
             mapView.IsAttributionTextVisible = false;
             mapView.TimeExtent = timeExtent;
-            Application.Context.GetSystemService("window").JavaCast<IWindowManager>().DefaultDisplay.Density = 2.625f;
+            Application.Context.GetSystemService(Android.Content.Context.WindowService).JavaCast<IWindowManager>().DefaultDisplay.Density = 2.625f;
             mapView.ViewInsets = new Xamarin.Forms.Thickness(1, 10.5, 4, 0);
 
             Assert.Same(overlays, native.GraphicsOverlays);
