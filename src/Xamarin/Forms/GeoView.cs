@@ -309,7 +309,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
 
         #endregion Support platform methods
 
-        #region Interactions
+        #region GraphicsOverlay Interactions
 
         /// <summary>
         /// Identifies the GraphicsOverlay from point.
