@@ -297,11 +297,11 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
     }
 
     /// <summary>
-    /// Looks up the native view again and skips the assignment when it is not a native MapView.
+    /// Skips the assignment when the native view is not a native MapView.
     /// </summary>
     private static void OnSketchEditorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-      var nativeMapView = (bindable as MapView).NativeGeoView as Esri.ArcGISRuntime.UI.Controls.MapView;
+      var nativeMapView = (bindable as MapView).NativeMapView;
       if (nativeMapView != null) nativeMapView.SketchEditor = newValue as SketchEditor; 
     }
 
@@ -319,7 +319,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
 
     private static void OnBackgroundGridPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-      var nativeMapView = (bindable as MapView).NativeGeoView as Esri.ArcGISRuntime.UI.Controls.MapView;
+      var nativeMapView = (bindable as MapView).NativeMapView;
       if (nativeMapView != null) nativeMapView.BackgroundGrid = newValue as BackgroundGrid;
     }
 
@@ -337,7 +337,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
 
     private static void OnGridPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-      var nativeMapView = (bindable as MapView).NativeGeoView as Esri.ArcGISRuntime.UI.Controls.MapView;
+      var nativeMapView = (bindable as MapView).NativeMapView;
       if (nativeMapView != null) nativeMapView.Grid = newValue as Esri.ArcGISRuntime.UI.Grid;
     }
 
@@ -355,7 +355,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
 
     private static void OnInteractionOptionsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-      var nativeMapView = (bindable as MapView).NativeGeoView as Esri.ArcGISRuntime.UI.Controls.MapView;
+      var nativeMapView = (bindable as MapView).NativeMapView;
       if (nativeMapView != null) nativeMapView.InteractionOptions = newValue as MapViewInteractionOptions;
     }
   }

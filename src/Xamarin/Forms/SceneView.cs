@@ -268,7 +268,7 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
 
     private static void OnInteractionOptionsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-      var nativeSceneView = (bindable as SceneView).NativeGeoView as Esri.ArcGISRuntime.UI.Controls.SceneView;
+      var nativeSceneView = (bindable as SceneView).NativeSceneView;
       if (nativeSceneView != null) nativeSceneView.InteractionOptions = newValue as SceneViewInteractionOptions;
     }
 
