@@ -10,7 +10,7 @@ using Native = Esri.ArcGISRuntime.UI.Controls;
 namespace GeoViews.Tests
 {
     /// <summary>
-    /// J1 and J2: a map or scene given in XAML or to the converters reaches the native views.
+    /// A map or scene given in XAML or to the converters reaches the native views.
     /// </summary>
     public class ConverterTests : AndroidApp
     {

@@ -12,7 +12,7 @@ using Native = Esri.ArcGISRuntime.UI.Controls;
 namespace GeoViews.Tests
 {
     /// <summary>
-    /// J7: identify finds the graphics and layer elements within the tolerance, in pixels, of a screen point.
+    /// Identify finds the graphics and layer elements within the tolerance, in pixels, of a screen point.
     /// </summary>
     public class IdentifyTests : AndroidApp
     {

@@ -13,7 +13,7 @@ using Point = Xamarin.Forms.Point;
 namespace GeoViews.Tests
 {
     /// <summary>
-    /// J4, J6, J8, J9, J11, J13 and J14 on a MapView shown by the platform (1080 × 1920 pixels).
+    /// A MapView shown by the platform (1080 × 1920 pixels): moves, conversions, gestures, view state, options, callouts and export.
     /// </summary>
     public class MapViewTests : AndroidApp
     {

@@ -14,7 +14,7 @@ using Native = Esri.ArcGISRuntime.UI.Controls;
 namespace GeoViews.Tests
 {
     /// <summary>
-    /// J3 and J10: the platform shows the views through GeoViewRenderer, and the common options reach the native view.
+    /// The platform shows the views through GeoViewRenderer, and the common options reach the native view.
     /// </summary>
     public class RendererTests : AndroidApp
     {

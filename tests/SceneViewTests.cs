@@ -12,7 +12,7 @@ using Native = Esri.ArcGISRuntime.UI.Controls;
 namespace GeoViews.Tests
 {
     /// <summary>
-    /// J5, J6 and J12 on a SceneView shown by the platform (1080 × 1920 pixels).
+    /// A SceneView shown by the platform (1080 × 1920 pixels): camera moves, conversions and scene options.
     /// </summary>
     public class SceneViewTests : AndroidApp
     {
