@@ -262,7 +262,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         /// Gives the state of a layer: active where the map or scene holds it.
         /// </summary>
         public LayerViewState GetLayerViewState(Layer layer) =>
-            new LayerViewState(Model?.OperationalLayers.Contains(layer) == true ? LayerViewStatus.Active : LayerViewStatus.NotVisible);
+            new LayerViewState(Layers(Model).Contains(layer) ? LayerViewStatus.Active : LayerViewStatus.NotVisible);
 
         /// <summary>
         /// Finds the overlay's graphics within the tolerance, in pixels, of the screen point.
